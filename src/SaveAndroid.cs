@@ -42,9 +42,7 @@ class SaveAndroid : ISave
         {
             File.Delete(filePath1);
         }
-        // GetBuffer returns the whole underlying buffer, which can be longer than the stream's
-        // Length, so trailing unused bytes may be written after the PDF data.
-        File.WriteAllBytes(filePath1, stream.GetBuffer());
+        File.WriteAllBytes(filePath1, stream.ToArray());
         Java.IO.File file = new Java.IO.File(ExternalStorageDirectory, "out.pdf");
 
 
@@ -80,9 +78,8 @@ class SaveAndroid : ISave
 
         var chooserIntent = Intent.CreateChooser(intent, title ?? string.Empty);
         
-        // SetFlags replaces all flags, so after the next line only NewTask remains.
         chooserIntent.SetFlags(ActivityFlags.ClearTop);
-        chooserIntent.SetFlags(ActivityFlags.NewTask);
+        chooserIntent.AddFlags(ActivityFlags.NewTask);
 
         MainActivity.ctx.StartActivity(chooserIntent);
 
@@ -98,7 +95,7 @@ class SaveAndroid : ISave
        
         if (stream.CanSeek)
         {
-            // Position does not affect GetBuffer below.
+            // Position does not affect ToArray below.
             stream.Position = 0;
         }
         // Check if as the necessary permissions to save and load the document
@@ -124,7 +121,7 @@ class SaveAndroid : ISave
             {
                 File.Delete(filePath);
             }
-            File.WriteAllBytes(filePath, stream.GetBuffer());
+            File.WriteAllBytes(filePath, stream.ToArray());
 
             var path = Net.Uri.Parse("file://" + filePath);
             var email = string.Empty;
@@ -141,7 +138,7 @@ class SaveAndroid : ISave
             var chooserIntent = Intent.CreateChooser(intent, string.Empty);
 
            chooserIntent.SetFlags(ActivityFlags.ClearTop);
-           chooserIntent.SetFlags(ActivityFlags.NewTask);
+           chooserIntent.AddFlags(ActivityFlags.NewTask);
 
             MainActivity.ctx.StartActivity(chooserIntent);
         }
@@ -167,7 +164,7 @@ class SaveAndroid : ISave
         {
             System.IO.File.Delete(localFilename);
         }
-        File.WriteAllBytes(localFilename, stream.GetBuffer());        
+        File.WriteAllBytes(localFilename, stream.ToArray());        
         // This authority is fixed here rather than derived from the package name, so it must match
         // the manifest entry separately.
         Net.Uri uri = FileProvider.GetUriForFile(MainActivity.ctx, "com.zalrorio.myapp.fileprovider", new Java.IO.File(localFilename));

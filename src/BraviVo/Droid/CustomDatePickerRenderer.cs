@@ -4,6 +4,8 @@ using Android.Graphics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.DatePicker), typeof(BraviVo.Droid.CustomDatePickerRenderer))]
+
 namespace BraviVo.Droid
 {
     public class CustomDatePickerRenderer : DatePickerRenderer

@@ -5,6 +5,8 @@ using Android.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.Entry), typeof(BraviVo.Droid.CustomEntryRenderer))]
+
 namespace BraviVo.Droid
 {
     public class CustomEntryRenderer : EntryRenderer

@@ -2,6 +2,8 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.NavigationPage), typeof(BraviVo.Droid.CustomNavigationPageRenderer))]
+
 namespace BraviVo.Droid
 {
     public class CustomNavigationPageRenderer: NavigationRenderer

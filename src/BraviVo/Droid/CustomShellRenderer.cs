@@ -1,5 +1,6 @@
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Shell), typeof(BraviVo.Droid.CustomShellRenderer))]
 
 namespace BraviVo.Droid
 {

@@ -5,14 +5,13 @@ using Android.Provider;
 using BraviVo.Interfaces;
 using Plugin.CurrentActivity;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BraviVo.Droid.DeviceInfo))]
+
 namespace BraviVo.Droid
 {
     public class DeviceInfo : IDeviceInfo
     {
-        /// <summary>
-        /// Always an empty string.
-        /// </summary>
-        public string Model => "";
+        public string Model => Build.Model;
 
         /// <summary>
         /// AndroidId can change after a factory reset. From Android 8 it also differs per signing

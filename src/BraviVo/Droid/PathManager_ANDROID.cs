@@ -2,6 +2,8 @@ using Android.Views;
 using BraviVo.Interfaces;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(BraviVo.Droid.PathManager_ANDROID))]
+
 namespace BraviVo.Droid
 {
     public class PathManager_ANDROID : IPathManager

@@ -8,6 +8,7 @@ using Xamarin.Forms.Platform.Android;
 using System;
 using Android.OS;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BraviVo.Droid.PrintService))]
 
 namespace BraviVo.Droid
 {

@@ -13,6 +13,8 @@ using Xamarin.Essentials;
 using Android.Net;
 using AndroidX.Core.Content;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BraviVo.Droid.ShareImage))]
+
 namespace BraviVo.Droid
 {
 	/// <summary>
@@ -52,7 +54,7 @@ namespace BraviVo.Droid
 				{
 					File.Delete(filePath);
 				}
-				File.WriteAllBytes(filePath, memoryStream.GetBuffer());
+				File.WriteAllBytes(filePath, memoryStream.ToArray());
 			}
 
 			var shareableFileUri = GetShareableFileUri(filePath);
@@ -71,7 +73,7 @@ namespace BraviVo.Droid
 			Java.IO.File file = new Java.IO.File(filePath);
 			if ((int)Build.VERSION.SdkInt >= 24)
 				return FileProvider.GetUriForFile(MainActivity.ctx,
-				  Xamarin.Essentials.Platform.AppContext.PackageName + ".fileProvider",
+				  Xamarin.Essentials.Platform.AppContext.PackageName + ".fileprovider",
 				  file);
 			return Android.Net.Uri.FromFile(file);
 		}
@@ -171,7 +173,7 @@ namespace BraviVo.Droid
 				{
 					File.Delete(filePath);
 				}
-				File.WriteAllBytes(filePath, memoryStream.GetBuffer());
+				File.WriteAllBytes(filePath, memoryStream.ToArray());
 			}
 
 			var shareableFileUri = GetShareableFileUri(filePath);

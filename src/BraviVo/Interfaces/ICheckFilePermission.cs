@@ -1,0 +1,7 @@
+namespace BraviVo.Interfaces
+{
+	public interface ICheckFilePermission
+	{
+		bool CheckPermission();
+	}
+}

@@ -1,0 +1,8 @@
+namespace BraviVo.Interfaces
+{
+	public interface IPathManager
+	{
+		void SetLayoutLTR();
+		void SetLayoutRTL();
+	}
+}
