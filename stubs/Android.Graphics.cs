@@ -57,7 +57,6 @@ namespace Android.Graphics
 		public byte R => (byte)(argb >> 16);
 		public byte G => (byte)(argb >> 8);
 		public byte B => (byte)argb;
-		public byte A => (byte)(argb >> 24);
 
 		public static Color Red => Rgb(255, 0, 0);
 		public static Color White => Rgb(255, 255, 255);
@@ -88,6 +87,6 @@ namespace Android.Graphics.Drawables
 		public Orientation GetOrientation() => orientation;
 		public int[] GetColors() => colors;
 
-		public enum Orientation { RightLeft, LeftRight }
+		public enum Orientation { RightLeft }
 	}
 }

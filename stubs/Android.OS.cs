@@ -7,7 +7,7 @@ namespace Android.OS
 {
 	public class Bundle : Dictionary<string, object> { }
 
-	public enum BuildVersionCodes { Kitkat = 19, Lollipop = 21, M = 23, O = 26, Q = 29 }
+	public enum BuildVersionCodes { Kitkat = 19, Q = 29 }
 
 	public static class Build
 	{

@@ -30,7 +30,7 @@ namespace Xamarin.Essentials
 		public static string CacheDirectory => Directory.CreateDirectory(Path.Combine(Host.Root, "cache")).FullName;
 	}
 
-	public enum PermissionStatus { Unknown, Denied, Granted }
+	public enum PermissionStatus { Denied, Granted }
 
 	public static class Permissions
 	{
