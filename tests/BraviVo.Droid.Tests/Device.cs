@@ -1,4 +1,6 @@
+using System.Linq;
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.Gms.Common;
 using Android.OS;
@@ -28,5 +30,8 @@ namespace BraviVo.Droid.Tests
 			Application.Context.StartActivity(typeof(SplashScreenActivity));
 			return (MainActivity)MainActivity.ctx;
 		}
+
+		public static Intent Chooser() => Host.Shown.OfType<Intent>().Last();
+		public static Intent Shared() => (Intent)Chooser().Extras[Intent.ExtraIntent];
 	}
 }

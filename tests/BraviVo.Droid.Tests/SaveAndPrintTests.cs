@@ -26,9 +26,6 @@ namespace BraviVo.Droid.Tests
 			return stream;
 		}
 
-		static Intent Chooser() => Host.Shown.OfType<Intent>().Last();
-		static Intent Shared() => (Intent)Chooser().Extras[Intent.ExtraIntent];
-
 		[Fact]
 		public async Task SaveAndView_WritesDownloadsAndOpensAViewer()
 		{

@@ -18,8 +18,6 @@ namespace BraviVo.Droid.Tests
 {
 	public class ShareImageTests
 	{
-		static Intent Shared() => (Intent)Host.Shown.OfType<Intent>().Last().Extras[Intent.ExtraIntent];
-
 		static byte[] Image(int width, int height, SKEncodedImageFormat format)
 		{
 			var random = new Random(1);
