@@ -24,11 +24,10 @@ class SaveAndroid : ISave
     public async Task SaveAndView(string fileName, string contentType, MemoryStream stream)
     {
         string filePath = string.Empty;
-        // The permission request does not wait for the user's answer, so the write below runs
-        // whether or not it is granted.
+        // Waits for the user's answer; the write below runs whether or not it is granted.
         if (ContextCompat.CheckSelfPermission(Xamarin.Forms.Forms.Context, Manifest.Permission.WriteExternalStorage) != Permission.Granted)
         {
-            ActivityCompat.RequestPermissions((Activity)Xamarin.Forms.Forms.Context, new string[] { Manifest.Permission.WriteExternalStorage }, 1);
+            await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
         }
 
         string externalStorageState = Environment.IsExternalStorageEmulated ? Environment.ExternalStorageDirectory.ToString() : System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
@@ -123,7 +122,7 @@ class SaveAndroid : ISave
             }
             File.WriteAllBytes(filePath, stream.ToArray());
 
-            var path = Net.Uri.Parse("file://" + filePath);
+            var path = FileProvider.GetUriForFile(MainActivity.ctx, Android.App.Application.Context.PackageName + ".fileprovider", new Java.IO.File(filePath));
             var email = string.Empty;
             var subject = string.Empty;
 

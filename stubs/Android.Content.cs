@@ -24,7 +24,11 @@ namespace Android.Content
 
 		public string PackageName => (string)Manifest.Root.Attribute("package");
 		public ContentResolver ContentResolver { get; } = new ContentResolver();
-		public PackageManager PackageManager { get; } = new PackageManager();
+		readonly PackageManager packageManager = new PackageManager();
+		/// <summary>
+		/// An activity that the device did not start has no base context, so Android throws here.
+		/// </summary>
+		public PackageManager PackageManager => this is Activity { Attached: false } ? throw new Java.Lang.Exception("Attempt to invoke virtual method 'getPackageManager()' on a null object reference") : packageManager;
 
 		public object GetSystemService(string name) => name == PrintService ? new PrintManager() : null;
 
@@ -33,9 +37,12 @@ namespace Android.Content
 		/// <summary>
 		/// Delivers a SingleTop intent for the running activity to its OnNewIntent; otherwise shows the
 		/// intent and, when it names an activity, creates that activity and runs its OnCreate.
+		/// Outside an activity the intent must ask for a new task, as Android requires.
 		/// </summary>
 		public void StartActivity(Intent intent)
 		{
+			if (!(this is Activity) && !intent.Flags.HasFlag(ActivityFlags.NewTask))
+				throw new Java.Lang.Exception("Calling startActivity() from outside of an Activity context requires the FLAG_ACTIVITY_NEW_TASK flag.");
 			if (intent.Flags.HasFlag(ActivityFlags.SingleTop) && Host.Top?.GetType() == intent.Component)
 			{
 				Host.Top.OnNewIntent(intent);
@@ -46,6 +53,7 @@ namespace Android.Content
 				return;
 			var activity = (Activity)Activator.CreateInstance(intent.Component);
 			activity.Intent = intent;
+			activity.Attached = true;
 			Host.Top = activity;
 			activity.OnCreate(null);
 		}

@@ -37,8 +37,9 @@ namespace Android.Print
 
 		public class WriteResultCallback
 		{
-			internal bool Finished;
+			internal bool Finished, Failed;
 			public void OnWriteFinished(PageRange[] pages) => Finished = true;
+			public void OnWriteFailed(string error) => Failed = true;
 		}
 	}
 
@@ -63,7 +64,7 @@ namespace Android.Print
 			documentAdapter.OnLayout(null, attributes, signal, layout, null);
 			if (layout.Finished)
 				documentAdapter.OnWrite(new[] { PageRange.AllPages }, new ParcelFileDescriptor(spool), signal, write);
-			var job = new PrintJob(printJobName, spool, !layout.Finished ? "cancelled" : write.Finished ? "completed" : "failed");
+			var job = new PrintJob(printJobName, spool, !layout.Finished ? "cancelled" : write.Finished ? "completed" : write.Failed ? "failed" : "created");
 			Host.Show(job);
 			return job;
 		}

@@ -2,6 +2,7 @@
 using System.Linq;
 using System.Reflection;
 using Android.App;
+using Android.Content;
 
 var launcher = typeof(BraviVo.Droid.MainActivity).Assembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-Application.Context.StartActivity(launcher);
+Application.Context.StartActivity(new Intent(Application.Context, launcher).AddFlags(ActivityFlags.NewTask));

@@ -27,7 +27,7 @@ namespace BraviVo.Droid.Tests
 			PackageManager.Granted.UnionWith(held);
 			GoogleApiAvailability.Instance.Status = playServices;
 			PrintManager.PersonCancels = false;
-			Application.Context.StartActivity(typeof(SplashScreenActivity));
+			Application.Context.StartActivity(new Intent(Application.Context, typeof(SplashScreenActivity)).AddFlags(ActivityFlags.NewTask));
 			return (MainActivity)MainActivity.ctx;
 		}
 

@@ -67,7 +67,7 @@ namespace BraviVo.Droid.Tests
 			Launch();
 			Assert.Contains(new NotificationChannel("ECPushNotificationChannel", "General", NotificationImportance.Max), Host.Shown);
 
-			Android.App.Application.Context.StartActivity(new Intent(Android.App.Application.Context, typeof(MainActivity)).PutExtra("contentText", "at launch"));
+			Android.App.Application.Context.StartActivity(new Intent(Android.App.Application.Context, typeof(MainActivity)).AddFlags(ActivityFlags.NewTask).PutExtra("contentText", "at launch"));
 			var main = (MainActivity)MainActivity.ctx;
 			main.StartActivity(new Intent(main, typeof(MainActivity)).AddFlags(ActivityFlags.SingleTop).PutExtra("contentText", "while running"));
 			Assert.Same(main, MainActivity.ctx);

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -60,7 +62,7 @@ namespace BraviVo.Droid.Tests
 			Launch();
 			await DependencyService.Get<ISave>().SaveAndShare(Pdf());
 			Assert.Equal(pdf, File.ReadAllBytes(file));
-			Assert.Equal("file://" + file, Shared().Extras[Intent.ExtraStream].ToString());
+			Assert.Equal("content://com.zalrorio.myapp.fileprovider/files/out.pdf", Shared().Extras[Intent.ExtraStream].ToString());
 			Assert.Equal(ActivityFlags.ClearTop | ActivityFlags.NewTask, Chooser().Flags);
 		}
 
@@ -89,6 +91,11 @@ namespace BraviVo.Droid.Tests
 			job = Host.Shown.OfType<PrintJob>().Last();
 			Assert.Equal("cancelled", job.State);
 			Assert.Empty(File.ReadAllBytes(job.Spool));
+
+			// The framework may ask for the document after the file is gone.
+			var adapter = (PrintDocumentAdapter)Activator.CreateInstance(typeof(MainActivity).Assembly.GetType("BraviVo.Droid.CustomPrintDocumentAdapter"), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { Path.Combine(Personal, "gone.pdf") }, null);
+			PrintManager.PersonCancels = false;
+			Assert.Equal("failed", new PrintManager().Print("gone.pdf", adapter, null).State);
 		}
 	}
 }

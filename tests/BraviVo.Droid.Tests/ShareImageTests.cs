@@ -69,7 +69,7 @@ namespace BraviVo.Droid.Tests
 			await DependencyService.Get<IShareImage>().Share("file://" + source);
 			var target = System.IO.Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory("Temp").Path, "tempfile.jpg");
 			Assert.Equal(bytes, File.ReadAllBytes(target));
-			Assert.Equal("file://" + target, Shared().Extras[Intent.ExtraStream].ToString());
+			Assert.Equal("content://com.zalrorio.myapp.fileprovider/external/Temp/tempfile.jpg", Shared().Extras[Intent.ExtraStream].ToString());
 		}
 
 		[Fact]

@@ -57,18 +57,20 @@ namespace BraviVo.Droid
                 callback.OnWriteFinished(new[] { PageRange.AllPages });
 
             }
-            catch (Java.IO.FileNotFoundException)
+            catch (Java.IO.FileNotFoundException e)
             {
+                callback.OnWriteFailed(e.Message);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                callback.OnWriteFailed(e.Message);
             }
             finally
             {
                 try
                 {
-                    input.Close();
-                    output.Close();
+                    input?.Close();
+                    output?.Close();
                 }
                 catch (Java.IO.IOException e)
                 {

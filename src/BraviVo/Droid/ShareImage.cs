@@ -119,8 +119,8 @@ namespace BraviVo.Droid
 			var shareIntent = new Intent(Android.Content.Intent.ActionSend);
 			shareIntent.PutExtra(Android.Content.Intent.ExtraText, "Application Name");
 			shareIntent.SetType("image/*");
-			shareIntent.PutExtra(Android.Content.Intent.ExtraStream, Android.Net.Uri.Parse("file://" + filePath.ToString()));
-			context.StartActivity(Android.Content.Intent.CreateChooser(shareIntent, "Sharing"));
+			shareIntent.PutExtra(Android.Content.Intent.ExtraStream, GetShareableFileUri(filePath));
+			context.StartActivity(Android.Content.Intent.CreateChooser(shareIntent, "Sharing").AddFlags(ActivityFlags.NewTask));
 			return Task.FromResult(0);
 		}
 		/// <summary>
@@ -135,11 +135,11 @@ namespace BraviVo.Droid
 			}
 			else
 			{
-				if (PackageManager.CheckPermission(Android.Manifest.Permission.ReadExternalStorage, PackageName) != Android.Content.PM.Permission.Granted
-					&& PackageManager.CheckPermission(Android.Manifest.Permission.WriteExternalStorage, PackageName) != Android.Content.PM.Permission.Granted)
+				if (MainActivity.ctx.PackageManager.CheckPermission(Android.Manifest.Permission.ReadExternalStorage, MainActivity.ctx.PackageName) != Android.Content.PM.Permission.Granted
+					&& MainActivity.ctx.PackageManager.CheckPermission(Android.Manifest.Permission.WriteExternalStorage, MainActivity.ctx.PackageName) != Android.Content.PM.Permission.Granted)
 				{
 					var permissions = new string[] { Android.Manifest.Permission.ReadExternalStorage, Android.Manifest.Permission.WriteExternalStorage };
-					RequestPermissions(permissions, 1);
+					((Android.App.Activity)MainActivity.ctx).RequestPermissions(permissions, 1);
 					return;
 				}
 			}
