@@ -62,7 +62,6 @@ namespace Android.App
 		public Intent Intent { get; internal set; }
 		public ActionBar ActionBar { get; } = new ActionBar();
 		public bool IsFinishing { get; private set; }
-		internal bool Attached;
 
 		protected internal virtual void OnCreate(Bundle savedInstanceState) { }
 		protected internal virtual void OnNewIntent(Intent intent) { }

@@ -28,7 +28,7 @@ namespace Android.Content
 		/// <summary>
 		/// An activity that the device did not start has no base context, so Android throws here.
 		/// </summary>
-		public PackageManager PackageManager => this is Activity { Attached: false } ? throw new Java.Lang.Exception("Attempt to invoke virtual method 'getPackageManager()' on a null object reference") : packageManager;
+		public PackageManager PackageManager => this is Activity { Intent: null } ? throw new Java.Lang.Exception("Attempt to invoke virtual method 'getPackageManager()' on a null object reference") : packageManager;
 
 		public object GetSystemService(string name) => name == PrintService ? new PrintManager() : null;
 
@@ -53,7 +53,6 @@ namespace Android.Content
 				return;
 			var activity = (Activity)Activator.CreateInstance(intent.Component);
 			activity.Intent = intent;
-			activity.Attached = true;
 			Host.Top = activity;
 			activity.OnCreate(null);
 		}
