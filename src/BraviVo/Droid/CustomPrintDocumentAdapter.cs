@@ -13,9 +13,9 @@ namespace BraviVo.Droid
     {
         internal String FileToPrint { get; set; }
 
-		internal CustomPrintDocumentAdapter(String fileDesc)
+		internal CustomPrintDocumentAdapter(String fileToPrint)
         {
-            FileToPrint = fileDesc;
+            FileToPrint = fileToPrint;
         }
 
         public override void OnLayout(PrintAttributes oldAttributes, PrintAttributes newAttributes, CancellationSignal cancellationSignal, LayoutResultCallback callback, Bundle extras)

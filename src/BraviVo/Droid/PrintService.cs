@@ -24,14 +24,13 @@ namespace BraviVo.Droid
 			if (inputStream.CanSeek)
 				inputStream.Position = 0;
 
-			var filerPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), fileName);
+			var filePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), fileName);
 
-			using (var dest = System.IO.File.Create(filerPath))
+			using (var dest = System.IO.File.Create(filePath))
 				inputStream.CopyTo(dest);
 
-			var FileToPrint1 = filerPath;
 			PrintManager printMgr = (PrintManager)Xamarin.Essentials.Platform.CurrentActivity.GetSystemService(Context.PrintService);
-			PrintDocumentAdapter printAdapter = new CustomPrintDocumentAdapter(FileToPrint1);
+			PrintDocumentAdapter printAdapter = new CustomPrintDocumentAdapter(filePath);
 			// Null attributes let the print dialog start from system defaults.
 			printMgr.Print(fileName, printAdapter, null);
 		}
