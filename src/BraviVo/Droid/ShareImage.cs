@@ -63,7 +63,7 @@ namespace BraviVo.Droid
 			sharingIntent.PutExtra(Intent.ExtraStream, shareableFileUri);
 			sharingIntent.PutExtra(Intent.ExtraText, message);
 			var intent = Intent.CreateChooser(sharingIntent, "Share via");
-			((Android.App.Activity)(MainActivity)MainActivity.ctx).StartActivityForResult(intent, 1);
+			((Android.App.Activity)MainActivity.ctx).StartActivityForResult(intent, 1);
 
 			return Task.FromResult(0);
 		}
@@ -181,7 +181,7 @@ namespace BraviVo.Droid
 			sharingIntent.SetType(contentType);
 			sharingIntent.PutExtra(Intent.ExtraStream, shareableFileUri);
 			var intent = Intent.CreateChooser(sharingIntent, "Share via");
-			((Android.App.Activity)(MainActivity)MainActivity.ctx).StartActivityForResult(intent, 1);
+			((Android.App.Activity)MainActivity.ctx).StartActivityForResult(intent, 1);
 			return Task.FromResult(0);
 		}
 
