@@ -23,26 +23,24 @@ class SaveAndroid : ISave
 {
     public async Task SaveAndView(string fileName, string contentType, MemoryStream stream)
     {
-        string filePath = string.Empty;
         // Waits for the user's answer; the write below runs whether or not it is granted.
         if (ContextCompat.CheckSelfPermission(Xamarin.Forms.Forms.Context, Manifest.Permission.WriteExternalStorage) != Permission.Granted)
         {
             await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
         }
 
-        string externalStorageState = Environment.IsExternalStorageEmulated ? Environment.ExternalStorageDirectory.ToString() : System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-        string ExternalStorageDirectory = Environment.GetExternalStoragePublicDirectory(Environment.DirectoryDownloads).AbsolutePath;
+        string downloadsDirectory = Environment.GetExternalStoragePublicDirectory(Environment.DirectoryDownloads).AbsolutePath;
 
-        Directory.CreateDirectory(ExternalStorageDirectory);
+        Directory.CreateDirectory(downloadsDirectory);
 
-        var filePath1 = Path.Combine(ExternalStorageDirectory, "out.pdf");
+        var filePath = Path.Combine(downloadsDirectory, "out.pdf");
 
-        if (File.Exists(filePath1))
+        if (File.Exists(filePath))
         {
-            File.Delete(filePath1);
+            File.Delete(filePath);
         }
-        File.WriteAllBytes(filePath1, stream.ToArray());
-        Java.IO.File file = new Java.IO.File(ExternalStorageDirectory, "out.pdf");
+        File.WriteAllBytes(filePath, stream.ToArray());
+        Java.IO.File file = new Java.IO.File(downloadsDirectory, "out.pdf");
 
 
         string extension = "pdf";
@@ -108,7 +106,6 @@ class SaveAndroid : ISave
 
         if (status == Xamarin.Essentials.PermissionStatus.Granted && writeStatus == Xamarin.Essentials.PermissionStatus.Granted)
         {
-           string ExternalStorageDirectory = Environment.GetExternalStoragePublicDirectory(Environment.DirectoryDownloads).AbsolutePath;
             string root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 
 
@@ -149,9 +146,6 @@ class SaveAndroid : ISave
     /// </summary>
     public async Task SaveFileAsync(string fileName, string contentType, MemoryStream stream)
     {
-        string root = string.Empty;
-
-        var localpath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments).AbsolutePath;
         string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 
 

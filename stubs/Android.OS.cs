@@ -38,8 +38,6 @@ namespace Android.OS
 	public static class Environment
 	{
 		public const string DirectoryDownloads = "Download";
-		public const string DirectoryDocuments = "Documents";
-		public static bool IsExternalStorageEmulated => true;
 		public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Path.Combine(Host.Root, "sdcard"));
 		public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(ExternalStorageDirectory.Path, type);
 	}
